@@ -128,7 +128,7 @@ namespace GALREVAN.FileManagementService.FileIndexerApis.Controllers
                 // is returned, so the project job's state can only be polled if its id is known
                 // some other way.
                 var applicationId = appId ?? user.ApplicationId;
-                var projectJob = BackgroundJob.Enqueue(() => _fileIntegrator.GenerateFoldersForProjects(applicationId));
+                BackgroundJob.Enqueue(() => _fileIntegrator.GenerateFoldersForProjects(applicationId));
                 var taskJob = BackgroundJob.Enqueue(() => _fileIntegrator.GenerateFoldersForTasks(applicationId));
                 return ResponseUtils.CreateUpdateResult(taskJob);
             });
@@ -143,13 +143,12 @@ namespace GALREVAN.FileManagementService.FileIndexerApis.Controllers
                 // The connection comes from whichever storage Hangfire was configured with at
                 // startup. The using declaration disposes it when the lambda returns, after the
                 // state has been read.
-                using var jobInfo = JobStorage.Current.GetConnection();
-                var data = jobInfo.GetJobData(id);
+                using var connection = JobStorage.Current.GetConnection();
+                var data = connection.GetJobData(id);
                 // An unknown or expired job id makes GetJobData return null, so the endpoint
                 // yields a null state rather than an error. Otherwise it holds the Hangfire state
                 // name, for example "Enqueued", "Processing", "Succeeded" or "Failed".
-                var state = data?.State;
-                return state;
+                return data?.State;
             });
         
     }
